@@ -1080,6 +1080,8 @@ public class CYVEVIACanvasStart : MonoBehaviour
 		}
 
 		StartCoroutine(ProtonConstantes.ChecaBan(PrefCrypt.GetString("u")));
+
+		CarregaPreload();
 	}
 	
 	public void CarregarSaveGamme()

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
+using XenStudio.UI;
 
 /// <summary>
 /// Support-us screen: shows one image and caption every 5 seconds and ends in the donation prompt

@@ -103,6 +103,7 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 	}
 	
 	void Start () {
+		StartCoroutine(CarregaBusAgora());
 	}
 
 	void Awake()
