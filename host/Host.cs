@@ -85,6 +85,7 @@ public static class Host
 
     static void Handle(string line)
     {
+        if (line == "") return;
         if (OpenGalleryPlugin.pedindo) { OpenGalleryPlugin.pedindo.Escolheu(line); return; }
         if (EasyMessageBox.isOpen && (line == "1" || line == "2")) { EasyMessageBox.Press(int.Parse(line)); return; }
         if (Enum.TryParse(line, out KeyCode key) && Enum.IsDefined(key)) { Input.Release(key); return; }
