@@ -88,7 +88,7 @@ public static class Host
         if (line == "") return;
         if (OpenGalleryPlugin.pedindo) { OpenGalleryPlugin.pedindo.Escolheu(line); return; }
         if (EasyMessageBox.isOpen && (line == "1" || line == "2")) { EasyMessageBox.Press(int.Parse(line)); return; }
-        if (Enum.TryParse(line, out KeyCode key) && Enum.IsDefined(key)) { Input.Release(key); return; }
+        if (Enum.GetNames<KeyCode>().Contains(line)) { Input.Release(Enum.Parse<KeyCode>(line)); return; }
 
         string[] words = line.Split(' ', 2);
         string arg = words.Length > 1 ? words[1] : null;
