@@ -155,7 +155,7 @@ public static class Host
     static void Call(MonoBehaviour script, string method) =>
         script.GetType().GetMethod(method).Invoke(script, BindingFlags.DoNotWrapExceptions, null, null, null);
 
-    /// <summary>The support screen's slides are blank images with blank captions.</summary>
+    /// <summary>The support screen's slides are blank images, and its captions are named by their array and number.</summary>
     static object MakePart(FieldInfo field, MonoBehaviour script)
     {
         Type t = field.FieldType;
@@ -169,14 +169,18 @@ public static class Host
         if (t == typeof(GameObject[])) return new[] { new GameObject(field.Name) };
         if (t == typeof(Transform)) return new GameObject(field.Name).transform;
         if (typeof(Component).IsAssignableFrom(t)) return new GameObject(field.Name).AddComponent(t);
-        if (t == typeof(Texture2D[])) return Enumerable.Range(1, slides).Select(i => new Texture2D(1, 1) { name = "blank slide " + i }).ToArray();
-        if (t == typeof(string[])) return Enumerable.Repeat("", slides).ToArray();
+        if (t == typeof(Texture2D[])) return Blank("blank slide", slides);
+        if (t == typeof(string[])) return Enumerable.Range(1, slides).Select(i => field.Name + " " + i).ToArray();
         return null;
     }
 
+    /// <summary>Blank placeholder images, named "name 1" to "name count".</summary>
+    static Texture2D[] Blank(string name, int count) =>
+        Enumerable.Range(1, count).Select(i => new Texture2D(1, 1) { name = name + " " + i }).ToArray();
+
     /// <summary>
     /// The saved bus's own scene: a root object of its name with the driving parts, one body
-    /// renderer and a carregaSkin that paints it.
+    /// renderer, a carregaSkin that paints it and a carregaSkinPC with three built-in textures.
     /// </summary>
     static void MakeBus(string name)
     {
@@ -189,7 +193,11 @@ public static class Host
         {
             bus.AddComponent(part);
         }
-        bus.AddComponent<carregaSkin>().pecasPraMudarSkin = new[] { bus.AddComponent<Renderer>() };
+        var body = new[] { bus.AddComponent<Renderer>() };
+        bus.AddComponent<carregaSkin>().pecasPraMudarSkin = body;
+        var pc = bus.AddComponent<carregaSkinPC>();
+        pc.pecasPraMudarSkin = body;
+        pc.texturasEmbutidas = Blank("built-in texture", 3);
         new GameObject("meshF1");
     }
 

@@ -143,6 +143,7 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			load_s01_texture = new Texture2D(1, 1, TextureFormat.RGB24, false);
 			load_s01_texture.LoadImage(tempFileBytes);
 			imgSkin.texture = load_s01_texture;
+			if (busJogavel) busJogavel.GetComponent<carregaSkin>().AlteraSkinDemonstracao(load_s01_texture);
 		} catch
 		{
 			imgSkin.texture = null;

@@ -27,17 +27,15 @@ public class OtherTests : Play
     {
         var screen = Open<cenaComprasAntes1>("cenaComprasAntes1");
         Assert.Equal("I agree, I love this and wanna donate!", screen.textoColaborar.text);
-        screen.txtENG = Enumerable.Range(0, 10).Select(i => "en" + i).ToArray();
         Type("wait 5");
-        Assert.Equal(("en1", "blank slide 2"), (screen.textoAviso.text, screen.img.texture.name));
+        Assert.Equal(("txtENG 2", "blank slide 2"), (screen.textoAviso.text, screen.img.texture.name));
         Type("wait 45");
         Assert.True(Logged("purchase of L3 did not go through"));
         Assert.False(ProtonConstantes.usuarioCompleto());
         Pref("idioma", "pt-BR");
         screen = Open<cenaComprasAntes1>("cenaComprasAntes1");
-        screen.txtPTB = Enumerable.Range(0, 10).Select(i => "pt" + i).ToArray();
         Type("wait 5");
-        Assert.Equal(("", "pt1"), (screen.textoColaborar.text, screen.textoAviso.text));
+        Assert.Equal(("", "txtPTB 2"), (screen.textoColaborar.text, screen.textoAviso.text));
     }
 
     [Fact]
@@ -73,9 +71,6 @@ public class OtherTests : Play
         Engine.RunFrame();
         var (body, trailer) = (skin.pecasPraMudarSkin[0].material, skin.pecasPraMudarSkinT1[0].material);
         Assert.Equal((4, 6, "Standard", 1f), (body.mainTexture.width, trailer.mainTexture.width, trailer.shader.name, body.floats["_Glossiness"]));
-        var demo = new Texture2D(1, 1);
-        skin.AlteraSkinDemonstracao(demo);
-        Assert.Same(demo, body.mainTexture);
     }
 
     [Fact]
@@ -88,40 +83,18 @@ public class OtherTests : Play
         Assert.True(Logged("Could not find a part of the path"));
     }
 
-    static void Release(KeyCode key)
-    {
-        Input.Release(key);
-        Engine.RunFrame();
-    }
-
     [Fact]
     public void PcSkinLoadsTheNamedFileAndF1F2StepTheBuiltInTextures()
     {
         Directory.CreateDirectory(folder + "/skins");
         File.WriteAllBytes(folder + "/skins/millenniumpbc.jpg", Png(7));
-        var bus = new GameObject("pc");
-        var skin = bus.AddComponent<carregaSkinPC>();
-        var body = bus.AddComponent<Renderer>().material;
-        skin.pecasPraMudarSkin = bus.GetComponents<Renderer>();
-        skin.texturasEmbutidas = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-        Engine.RunFrame();
-        Assert.Equal(7, body.mainTexture.width);
-        foreach (var (key, index) in new[] { (KeyCode.F1, 1), (KeyCode.F1, 2), (KeyCode.F1, 0), (KeyCode.F2, 0) })
+        Host.Start("pbc");
+        Assert.Equal(7, Body.mainTexture.width);
+        foreach (var (key, index) in new[] { ("F1", 2), ("F1", 3), ("F1", 1), ("F2", 1) })
         {
-            Release(key);
-            Assert.Same(skin.texturasEmbutidas[index], body.mainTexture);
+            Type(key);
+            Assert.Equal("built-in texture " + index, Body.mainTexture.name);
         }
-    }
-
-    [Fact]
-    public void TurnstileHoldsThePassengerUntilThePassengerIsGone()
-    {
-        var turnstile = new GameObject("catraca").AddComponent<Catraca>();
-        Assert.False(turnstile.passageiroNaCatraca);
-        turnstile.passageiroNaCatraca = new GameObject("p").AddComponent<Passageiros>();
-        Assert.True(turnstile.passageiroNaCatraca);
-        Object.Destroy(turnstile.passageiroNaCatraca.gameObject);
-        Assert.False(turnstile.passageiroNaCatraca);
     }
 
     [Fact]

@@ -154,9 +154,12 @@ public class SelectionTests : Play
     }
 
     [Fact]
-    public void DemoBusStandsStrippedAtTheSpotTurningInItsSavedSkin()
+    public void DemoBusStandsStrippedAtTheSpotTurningInItsSavedSkinThenPreviewsTheChosenFile()
     {
         Pref("bus", "t07");
+        Directory.CreateDirectory(folder + "/skins/t07");
+        File.WriteAllBytes(folder + "/skins/t07/a.png", Png(2));
+        File.WriteAllBytes(folder + "/skins/t07/b.png", Png(3));
         var screen = Open<cenaEscolhaSkinPasta>(Folder);
         var spin = screen.localDoBusaoDemonstracao.rotation;
         Type("wait 1");
@@ -164,7 +167,10 @@ public class SelectionTests : Play
         Assert.Same(screen.localDoBusaoDemonstracao, bus.transform.parent);
         Assert.False(bus.GetComponent<EVP.VehicleController>() || bus.GetComponent<Rigidbody>() || GameObject.Find("meshF1"));
         Assert.NotEqual(spin, screen.localDoBusaoDemonstracao.rotation);
-        Assert.Equal("onibus/t07/skins/default", bus.GetComponent<Renderer>().material.mainTexture.name);
+        var body = bus.GetComponent<Renderer>().material;
+        Assert.Equal("onibus/t07/skins/default", body.mainTexture.name);
+        Type("RightArrow");
+        Assert.Equal((3, "Standard"), (body.mainTexture.width, body.shader.name));
     }
 
     [Fact]
