@@ -1144,7 +1144,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 		{
 			try
 			{
-				File.Create(localFileCheck);
+				File.Create(localFileCheck).Dispose();
 			}catch
 			{
 			}

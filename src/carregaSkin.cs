@@ -137,7 +137,7 @@ public class carregaSkin : MonoBehaviour
         }
 
 
-        if (usarTrailer1)
+        if (usarTrailer1 && File.Exists(caminhoArquivoSkinDaPastaT1))
         {
             byte[] fileDataT1;
 

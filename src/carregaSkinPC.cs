@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Collections;
 
 /// <summary>
 /// Loads one fixed skin file from the persistent skins folder at start and lets F1/F2 step through
@@ -18,7 +19,7 @@ public class carregaSkinPC : MonoBehaviour
 
 
 
-    void Start()
+    IEnumerator Start()
     {
 
         // Unlike carregaSkin, this path has no per-bus subfolder: ".../skins/millenniumpbc.jpg" by
@@ -30,9 +31,12 @@ public class carregaSkinPC : MonoBehaviour
             // Load an image from file
             Texture2D texture = new Texture2D(4, 4, TextureFormat.DXT1, false);
             WWW www = new WWW("file://" + caminhoDaTexturaCompleta);
+            // The request reads the file asynchronously, so the image is taken once it is done.
+            yield return www;
             // LoadImageIntoTexture replaces the placeholder's size and format with those of the
             // loaded image.
             www.LoadImageIntoTexture(texture);
+            www.Dispose();
 
 
             for (int i = 0; i < pecasPraMudarSkin.Length; i++)

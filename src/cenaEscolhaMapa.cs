@@ -104,8 +104,13 @@ public class cenaEscolhaMapa : MonoBehaviour
             Resources.UnloadUnusedAssets();
             if (CyveviaPrefs.GetInt("usarModBus", 0) == 1)
             {
-                // Escape goes back to whichever skin screen matches the "usarModBus" pref.
+                // Escape goes back to whichever skin screen matches the "usarModBus" and
+                // "usarSkinEmbutida" prefs.
                 SceneManager.LoadScene("LOAD2_cenaEscolhaSkinMod");
+            }
+            else if (CyveviaPrefs.GetInt("usarSkinEmbutida", 1) == 0)
+            {
+                SceneManager.LoadScene("LOAD2_cenaEscolhaSkinPasta");
             }
             else
             {

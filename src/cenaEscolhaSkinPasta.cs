@@ -169,15 +169,17 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			
 			byte[] fileData = File.ReadAllBytes(filePath);
 			tex = new Texture2D(2 , 2);
-			tex.LoadImage(fileData);
+			// A file that LoadImage cannot decode is not imported.
+			if (!tex.LoadImage(fileData)) return;
 			
 			// Re-encoded to PNG so a gallery image of any format loadable by LoadImage ends up
 			// listed as a .png.
 			File.WriteAllBytes(__localArq , tex.EncodeToPNG());
 			
 			clicouAtualizaSkinsDaPasta();
-			// Selecting the new file by caption text before refreshing the preview shows the
-			// imported image.
+			// Selecting the new file in the list and by caption text before refreshing the preview
+			// shows the imported image, and the arrows step on from it.
+			listaEscolhaSkin.value = listaEscolhaSkin.options.FindIndex(o => o.text == temNomeDoArq);
 			textoNomeSkin.text = temNomeDoArq;
 			listaSkinsTrocouAtualizaVisualizacao();
 		} catch {}

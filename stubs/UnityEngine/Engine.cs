@@ -113,13 +113,14 @@ namespace UnityEngine
             Call("Awake");
         }
 
-        /// <summary>Awake, Start, Update and OnDestroy are the scripts' own, often private, methods.</summary>
+        /// <summary>Awake, Start, Update and OnDestroy are the scripts' own, often private, methods; a Start that yields runs as a coroutine.</summary>
         void Call(string method)
         {
             try
             {
-                GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)
+                var result = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)
                     ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+                if (result is IEnumerator routine) StartCoroutine(routine);
             }
             catch (Exception e)
             {
@@ -140,6 +141,8 @@ namespace UnityEngine
         {
             foreach (var b in live.ToArray()) if (b.Running && !b.started) { b.started = true; b.Call("Start"); }
             foreach (var b in live.ToArray()) if (b.Running && b.started) b.Call("Update");
+            foreach (var w in WWW.pending.ToArray()) w.Finish();
+            WWW.pending.Clear();
             foreach (var b in live.ToArray())
             {
                 if (b.destroyed) continue;
@@ -218,6 +221,7 @@ namespace UnityEngine
         {
             SceneManager.UnloadAll();
             MonoBehaviour.live.Clear();
+            WWW.pending.Clear();
             Input.released.Clear();
             Debug.history.Clear();
             Application.hasQuit = false;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (see Engine.cs): values, assets, settings and services that the
 // game scripts call.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -146,13 +147,42 @@ namespace UnityEngine
         public static void UnloadUnusedAssets() { }
     }
 
-    public class WWW
+    /// <summary>
+    /// A request for a file:// address. As the engine's downloads do, it ends later: the frame loop
+    /// reads the file after the frame's Updates, before the coroutines run on. A coroutine waits
+    /// for it by yielding it.
+    /// </summary>
+    public class WWW : IEnumerator, IDisposable
     {
+        internal static readonly List<WWW> pending = new List<WWW>();
         readonly string url;
-        public WWW(string url) => this.url = url;
+        byte[] bytes;
 
-        /// <summary>Only file:// addresses are read here.</summary>
-        public void LoadImageIntoTexture(Texture2D texture) => texture.LoadImage(File.ReadAllBytes(url.Substring("file://".Length)));
+        public WWW(string url)
+        {
+            this.url = url;
+            pending.Add(this);
+        }
+
+        public bool isDone { get; private set; }
+
+        internal void Finish()
+        {
+            bytes = File.ReadAllBytes(url.Substring("file://".Length));
+            isDone = true;
+        }
+
+        public void LoadImageIntoTexture(Texture2D texture)
+        {
+            if (isDone) texture.LoadImage(bytes);
+            else Debug.LogError("WWW: the request has not finished, nothing is loaded");
+        }
+
+        public void Dispose() => bytes = null;
+
+        object IEnumerator.Current => null;
+        bool IEnumerator.MoveNext() => !isDone;
+        void IEnumerator.Reset() { }
     }
 
     public static class Application
