@@ -196,9 +196,9 @@ public class CYVEVIACanvasStart : MonoBehaviour
 	{
 		try
 		{
-			jogarANoite.isOn = CyveviaPrefs.GetInt("jogarANoite",0) == 1 ? true : false;
-			jogarTempoLocal.isOn = CyveviaPrefs.GetInt("jogarTempoLocal",0) == 1 ? true : false;
-			jogarComChuva.isOn = CyveviaPrefs.GetInt("tahChovendo",0) == 1 ? true : false;
+			jogarANoite.isOn = CyveviaPrefs.GetInt("jogarANoite",0) == 1;
+			jogarTempoLocal.isOn = CyveviaPrefs.GetInt("jogarTempoLocal",0) == 1;
+			jogarComChuva.isOn = CyveviaPrefs.GetInt("tahChovendo",0) == 1;
 			
 			if(jogarANoite.isOn)
 			{
@@ -448,7 +448,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 	/// </summary>
 	public void OpcoesBaixas()
 	{
-		QualitySettings.SetQualityLevel((int) 2, true);
+		QualitySettings.SetQualityLevel(2, true);
 
 		SetTerrenoOpcoesBaixas();
 		
@@ -525,7 +525,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 	
 	public void OpcoesMedias()
 	{
-		QualitySettings.SetQualityLevel((int) 5, true);
+		QualitySettings.SetQualityLevel(5, true);
 
 		SetTerrenoOpcoesBaixas();
 		
@@ -576,7 +576,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 	
 	public void OpcoesAltas()
 	{
-		QualitySettings.SetQualityLevel((int) 5, true);
+		QualitySettings.SetQualityLevel(5, true);
 		
 		SetTerrenoOpcoesAltas();
 		
@@ -722,7 +722,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 		CyveviaPrefs.SetInt("usarEfeitos", 0);
 		CyveviaPrefs.SetInt("agua", 0);
 		CyveviaPrefs.SetInt("resolucao", 1);
-		QualitySettings.SetQualityLevel((int) 5, true);
+		QualitySettings.SetQualityLevel(5, true);
 		CyveviaPrefs.SetInt("terrDetalhes", 1);
 		CyveviaPrefs.SetInt("terrDetalhesPatches", 1);
 		CyveviaPrefs.SetInt("terrDetailDist", 150);
@@ -803,7 +803,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 		CyveviaPrefs.SetInt("agua", 0);
 		CyveviaPrefs.SetInt("resolucao", 2);
 		
-		QualitySettings.SetQualityLevel((int) 2, true);
+		QualitySettings.SetQualityLevel(2, true);
 		
 		CyveviaPrefs.SetInt("usarSombras", 0);
 	}
@@ -855,7 +855,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 		
 		CyveviaPrefs.SetInt("usarSombras", 0);
 		
-		QualitySettings.SetQualityLevel((int) 1, true);
+		QualitySettings.SetQualityLevel(1, true);
 	}
 	
 	/// <summary>
@@ -1004,7 +1004,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 				msgRestauracao = "Ei, parece que você é um colaborador! Muito obrigado pelo apoio! Por favor, envie seu número do pedido do Google para obter a senha de restauração (L2/L3) e de PC (somente L3). Ela será necessária ao reinstalar o app ou ao trocar de aparelho. Copie o GPA ou número do pedido que o Google te mandou por e-mail e envie para:\n\n" + emailRef + "\n\nA resposta virá em até dois dias úteis. Encontre o GPA em pay.google.com. Você pode continuar usando o app :)";
 			}
 			
-			XenStudio.UI.EasyMessageBox.Show(msgRestauracao, null, null, null, false, null, okTexto, null, null, semTexto, ()=> 
+			EasyMessageBox.Show(msgRestauracao, null, null, null, false, null, okTexto, null, null, semTexto, ()=> 
 				{
 					PlayerPrefs.SetInt("temp_japediuasenha",1);
 				}
@@ -1187,7 +1187,7 @@ public class CYVEVIACanvasStart : MonoBehaviour
 		// The saved flag is read, then cleared so that MostraEscondeBotoes flips it back to true.
 		// That flip also applies the open-menu background color and writes the flag again. With 1
 		// stored, the group ends up visible and the flag stays 1.
-		mostrarBotoesOpcoesEntrada = CyveviaPrefs.GetInt("mostrarBotoesOpcoesEntrada",0) == 1 ? true : false;
+		mostrarBotoesOpcoesEntrada = CyveviaPrefs.GetInt("mostrarBotoesOpcoesEntrada",0) == 1;
 		if(mostrarBotoesOpcoesEntrada)
 		{
 			mostrarBotoesOpcoesEntrada = false;

@@ -91,9 +91,7 @@ public class carregaSkin : MonoBehaviour
     /// </summary>
     void AlteraSkinDaPasta()
     {
-        byte[] fileData;
-
-        fileData = File.ReadAllBytes(caminhoArquivoSkinDaPasta);
+        byte[] fileData = File.ReadAllBytes(caminhoArquivoSkinDaPasta);
         // The 1x1 size is a placeholder; LoadImage resizes the texture to the image's own
         // dimensions.
         Texture2D tex = new Texture2D(1, 1, TextureFormat.RGB24, false);
@@ -139,9 +137,7 @@ public class carregaSkin : MonoBehaviour
 
         if (usarTrailer1 && File.Exists(caminhoArquivoSkinDaPastaT1))
         {
-            byte[] fileDataT1;
-
-            fileDataT1 = File.ReadAllBytes(caminhoArquivoSkinDaPastaT1);
+            byte[] fileDataT1 = File.ReadAllBytes(caminhoArquivoSkinDaPastaT1);
             Texture2D texT1 = new Texture2D(1, 1, TextureFormat.RGB24, false);
             texT1.LoadImage(fileDataT1);
 

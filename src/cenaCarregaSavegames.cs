@@ -53,6 +53,6 @@ public class cenaCarregaSavegames : MonoBehaviour
 
     public void ClicouVoltar()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        SceneManager.LoadScene(0);
     }
 }

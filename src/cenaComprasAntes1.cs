@@ -120,7 +120,7 @@ public class cenaComprasAntes1 : MonoBehaviour
 
     public void clicouVoltar()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        SceneManager.LoadScene(0);
     }
 
     public void clicouColaborar()

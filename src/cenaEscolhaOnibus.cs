@@ -97,7 +97,7 @@ public class cenaEscolhaOnibus : MonoBehaviour {
 
 		// Lock notices are hidden when locked buses may be used or in the lite build, where no
 		// locked bus is listed.
-		if (((ProtonConstantes.podeUsarOnibusBloqueados())) || (MEPCONTROL.ehVersaoLite))
+		if (ProtonConstantes.podeUsarOnibusBloqueados() || MEPCONTROL.ehVersaoLite)
 		{
 			foreach (GameObject aviso in avisosBusoesBloqueados)
 			{

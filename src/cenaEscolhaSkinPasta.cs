@@ -78,7 +78,7 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			List<string> skinsDaPastaNaLista = new List<string>();
 			DirectoryInfo dir = new DirectoryInfo(pastaDaSkinNoAparelho);
 			// jpg names come first, then png, each keeping its extension.
-			FileInfo[] quatFiles_jpg = dir.GetFiles("*.jpg") as FileInfo[];
+			FileInfo[] quatFiles_jpg = dir.GetFiles("*.jpg");
 
 			if (quatFiles_jpg.Length > 0)
 			{
@@ -89,7 +89,7 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			}
 			
 			//tipos de arquivos .png
-			FileInfo[] quatFiles_png = dir.GetFiles("*.png") as FileInfo[];
+			FileInfo[] quatFiles_png = dir.GetFiles("*.png");
 			if (quatFiles_png.Length > 0)
 			{
 				foreach (FileInfo _fileInfo in quatFiles_png)
@@ -165,10 +165,8 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			string temNomeDoArq = System.DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".png";
 			string __localArq = pastaDaSkinNoAparelho + temNomeDoArq;
 			
-			Texture2D tex;
-			
 			byte[] fileData = File.ReadAllBytes(filePath);
-			tex = new Texture2D(2 , 2);
+			Texture2D tex = new Texture2D(2 , 2);
 			// A file that LoadImage cannot decode is not imported.
 			if (!tex.LoadImage(fileData)) return;
 			
