@@ -68,9 +68,9 @@ public class carregaSkinPC : MonoBehaviour
             texturaEmbutidaAtual = 0;
         }
         
-        foreach(Renderer pp in pecasPraMudarSkin)
+        foreach(Renderer peca in pecasPraMudarSkin)
         {
-            pp.material.mainTexture = texturasEmbutidas[texturaEmbutidaAtual];
+            peca.material.mainTexture = texturasEmbutidas[texturaEmbutidaAtual];
         }
     }
 

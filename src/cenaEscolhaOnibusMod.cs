@@ -75,13 +75,13 @@ public class cenaEscolhaOnibusMod : MonoBehaviour {
 			List<string> busDaPastaNaLista = new List<string>();
 			DirectoryInfo dir = new DirectoryInfo(pastaDosMods);
 			//SOMENTE ARQUIVOS .INI
-			FileInfo[] quatFilesFilenames = dir.GetFiles("*.ini");
+			FileInfo[] arquivosIni = dir.GetFiles("*.ini");
 			
-			if (quatFilesFilenames.Length > 0)
+			if (arquivosIni.Length > 0)
 			{
-				foreach (FileInfo __fileInfo in quatFilesFilenames)
+				foreach (FileInfo arquivo in arquivosIni)
 				{
-					busDaPastaNaLista.Add(__fileInfo.Name);
+					busDaPastaNaLista.Add(arquivo.Name);
 				}
 			}
 			

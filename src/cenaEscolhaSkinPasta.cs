@@ -78,23 +78,23 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			List<string> skinsDaPastaNaLista = new List<string>();
 			DirectoryInfo dir = new DirectoryInfo(pastaDaSkinNoAparelho);
 			// jpg names come first, then png, each keeping its extension.
-			FileInfo[] quatFiles_jpg = dir.GetFiles("*.jpg");
+			FileInfo[] arquivosJpg = dir.GetFiles("*.jpg");
 
-			if (quatFiles_jpg.Length > 0)
+			if (arquivosJpg.Length > 0)
 			{
-				foreach (FileInfo _fileInfo in quatFiles_jpg)
+				foreach (FileInfo arquivo in arquivosJpg)
 				{
-					skinsDaPastaNaLista.Add(_fileInfo.Name);
+					skinsDaPastaNaLista.Add(arquivo.Name);
 				}
 			}
 			
 			//tipos de arquivos .png
-			FileInfo[] quatFiles_png = dir.GetFiles("*.png");
-			if (quatFiles_png.Length > 0)
+			FileInfo[] arquivosPng = dir.GetFiles("*.png");
+			if (arquivosPng.Length > 0)
 			{
-				foreach (FileInfo _fileInfo in quatFiles_png)
+				foreach (FileInfo arquivo in arquivosPng)
 				{
-					skinsDaPastaNaLista.Add(_fileInfo.Name);
+					skinsDaPastaNaLista.Add(arquivo.Name);
 				}
 			}
 			
@@ -162,8 +162,8 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 		{
 			// A timestamp name, for example 20240101-120000.png, keeps repeated imports from
 			// overwriting each other.
-			string temNomeDoArq = System.DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".png";
-			string __localArq = pastaDaSkinNoAparelho + temNomeDoArq;
+			string nomeDoArqNovo = System.DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".png";
+			string caminhoArqNovo = pastaDaSkinNoAparelho + nomeDoArqNovo;
 			
 			byte[] fileData = File.ReadAllBytes(filePath);
 			Texture2D tex = new Texture2D(2 , 2);
@@ -172,13 +172,13 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			
 			// Re-encoded to PNG so a gallery image of any format loadable by LoadImage ends up
 			// listed as a .png.
-			File.WriteAllBytes(__localArq , tex.EncodeToPNG());
+			File.WriteAllBytes(caminhoArqNovo , tex.EncodeToPNG());
 			
 			clicouAtualizaSkinsDaPasta();
 			// Selecting the new file in the list and by caption text before refreshing the preview
 			// shows the imported image, and the arrows step on from it.
-			listaEscolhaSkin.value = listaEscolhaSkin.options.FindIndex(o => o.text == temNomeDoArq);
-			textoNomeSkin.text = temNomeDoArq;
+			listaEscolhaSkin.value = listaEscolhaSkin.options.FindIndex(o => o.text == nomeDoArqNovo);
+			textoNomeSkin.text = nomeDoArqNovo;
 			listaSkinsTrocouAtualizaVisualizacao();
 		} catch {}
 		
