@@ -70,7 +70,7 @@ public class cenaEscolhaLinha : MonoBehaviour
     {
         nomeDoMapa = CyveviaPrefs.GetString("mapa", "Aricanduva");
 
-        List<string> m_DropOptions = new List<string>();
+        List<string> linhasDaLista = new List<string>();
 
         // The intercity build only knows "Ubeta"; any other saved map there leaves the list empty.
         if (MEPCONTROL.ehRodoviario)
@@ -79,92 +79,92 @@ public class cenaEscolhaLinha : MonoBehaviour
             // tile stays "0x0".
             if (nomeDoMapa == "Ubeta")
             {
-                m_DropOptions.Add("5511_ida");
-                m_DropOptions.Add("5511_volta");
-                m_DropOptions.Add("Garagem Ubatuba");
-                m_DropOptions.Add("5506_ida");
-                m_DropOptions.Add("5506_volta");
-                m_DropOptions.Add("5507_ida");
-                m_DropOptions.Add("5507_volta");
-                m_DropOptions.Add("5504_ida");
-                m_DropOptions.Add("5504_volta");
-                m_DropOptions.Add("5508_ida");
-                m_DropOptions.Add("5508_volta");
-                m_DropOptions.Add("5207_ida");
-                m_DropOptions.Add("5207_volta");
+                linhasDaLista.Add("5511_ida");
+                linhasDaLista.Add("5511_volta");
+                linhasDaLista.Add("Garagem Ubatuba");
+                linhasDaLista.Add("5506_ida");
+                linhasDaLista.Add("5506_volta");
+                linhasDaLista.Add("5507_ida");
+                linhasDaLista.Add("5507_volta");
+                linhasDaLista.Add("5504_ida");
+                linhasDaLista.Add("5504_volta");
+                linhasDaLista.Add("5508_ida");
+                linhasDaLista.Add("5508_volta");
+                linhasDaLista.Add("5207_ida");
+                linhasDaLista.Add("5207_volta");
             }
         }
         else
         {
             if (nomeDoMapa == "Aricanduva" || nomeDoMapa == "AricanduvaHD")
             {
-                m_DropOptions.Add("101C-10 TP");
-                m_DropOptions.Add("101C-10 TS");
-                m_DropOptions.Add("1022-10 TP");
-                m_DropOptions.Add("1022-10 TS");
-                m_DropOptions.Add("407B-10 TP");
-                m_DropOptions.Add("407B-10 TS");
-                m_DropOptions.Add("407U-10 TP");
-                m_DropOptions.Add("407U-10 TS");
-                m_DropOptions.Add("123TRO TP");
-                m_DropOptions.Add("123TRO TS");
-                m_DropOptions.Add("767 TP");
-                m_DropOptions.Add("768 TP");
-                m_DropOptions.Add("2027-10 TP");
-                m_DropOptions.Add("2027-10 TS");
-                m_DropOptions.Add("407U-51 TP");
-                m_DropOptions.Add("407U-51 TS");
-                m_DropOptions.Add("127TRO TP");
-                m_DropOptions.Add("127TRO TS");
-                m_DropOptions.Add("880 TP");
-                m_DropOptions.Add("880 TS");
-                m_DropOptions.Add("3207-10 TP");
-                m_DropOptions.Add("3209-10 TP");
-                m_DropOptions.Add("4520-10 TP");
-                m_DropOptions.Add("4520-10 TS");
-                m_DropOptions.Add("5367-10 TP");
-                m_DropOptions.Add("5367-10 TS");
-                m_DropOptions.Add("515W-10 TP");
-                m_DropOptions.Add("575Y-10 TP");
-                m_DropOptions.Add("575Y-10 TS");
-                m_DropOptions.Add("7700-10 TP");
-                m_DropOptions.Add("7700-10 TS");
-                m_DropOptions.Add("7700-51 TP");
-                m_DropOptions.Add("7700-51 TS");
-                m_DropOptions.Add("129I-10 TP");
-                m_DropOptions.Add("129I-10 TS");
-                m_DropOptions.Add("3005-10 TP");
-                m_DropOptions.Add("3005-10 TS");
-                m_DropOptions.Add("Garagem 1");
+                linhasDaLista.Add("101C-10 TP");
+                linhasDaLista.Add("101C-10 TS");
+                linhasDaLista.Add("1022-10 TP");
+                linhasDaLista.Add("1022-10 TS");
+                linhasDaLista.Add("407B-10 TP");
+                linhasDaLista.Add("407B-10 TS");
+                linhasDaLista.Add("407U-10 TP");
+                linhasDaLista.Add("407U-10 TS");
+                linhasDaLista.Add("123TRO TP");
+                linhasDaLista.Add("123TRO TS");
+                linhasDaLista.Add("767 TP");
+                linhasDaLista.Add("768 TP");
+                linhasDaLista.Add("2027-10 TP");
+                linhasDaLista.Add("2027-10 TS");
+                linhasDaLista.Add("407U-51 TP");
+                linhasDaLista.Add("407U-51 TS");
+                linhasDaLista.Add("127TRO TP");
+                linhasDaLista.Add("127TRO TS");
+                linhasDaLista.Add("880 TP");
+                linhasDaLista.Add("880 TS");
+                linhasDaLista.Add("3207-10 TP");
+                linhasDaLista.Add("3209-10 TP");
+                linhasDaLista.Add("4520-10 TP");
+                linhasDaLista.Add("4520-10 TS");
+                linhasDaLista.Add("5367-10 TP");
+                linhasDaLista.Add("5367-10 TS");
+                linhasDaLista.Add("515W-10 TP");
+                linhasDaLista.Add("575Y-10 TP");
+                linhasDaLista.Add("575Y-10 TS");
+                linhasDaLista.Add("7700-10 TP");
+                linhasDaLista.Add("7700-10 TS");
+                linhasDaLista.Add("7700-51 TP");
+                linhasDaLista.Add("7700-51 TS");
+                linhasDaLista.Add("129I-10 TP");
+                linhasDaLista.Add("129I-10 TS");
+                linhasDaLista.Add("3005-10 TP");
+                linhasDaLista.Add("3005-10 TS");
+                linhasDaLista.Add("Garagem 1");
             }
             else if (nomeDoMapa == "Longeee")
             {
-                m_DropOptions.Add("1");
-                m_DropOptions.Add("2");
+                linhasDaLista.Add("1");
+                linhasDaLista.Add("2");
             }
             else if (nomeDoMapa == "Polo Industrial")
             {
-                m_DropOptions.Add("1 TP");
-                m_DropOptions.Add("1 TS");
-                m_DropOptions.Add("2 TP");
-                m_DropOptions.Add("2 TS");
-                m_DropOptions.Add("3 TP");
-                m_DropOptions.Add("3 TS");
-                m_DropOptions.Add("4 TP");
-                m_DropOptions.Add("4 TS");
-                m_DropOptions.Add("5 TP");
-                m_DropOptions.Add("6 TP");
+                linhasDaLista.Add("1 TP");
+                linhasDaLista.Add("1 TS");
+                linhasDaLista.Add("2 TP");
+                linhasDaLista.Add("2 TS");
+                linhasDaLista.Add("3 TP");
+                linhasDaLista.Add("3 TS");
+                linhasDaLista.Add("4 TP");
+                linhasDaLista.Add("4 TS");
+                linhasDaLista.Add("5 TP");
+                linhasDaLista.Add("6 TP");
             }
             else
             {
                 // Maps without a known route list offer only "TREINAMENTO", which has no tile case
                 // and starts at "0x0".
-                m_DropOptions.Add("TREINAMENTO");
+                linhasDaLista.Add("TREINAMENTO");
             }
         }
 
         listaEscolhaLinha.ClearOptions();
-        listaEscolhaLinha.AddOptions(m_DropOptions);
+        listaEscolhaLinha.AddOptions(linhasDaLista);
         // Called here because the dropdown's change event may not fire when options are filled in
         // code, so the preview would stay empty.
         listaLinhasTrocouAtualizaVisualizacao();

@@ -29,34 +29,34 @@ public class cenaEscolhaMapa : MonoBehaviour
         // after a click.
         tgSkinsMapaAlterou();
 
-        List<string> m_DropOptions = new List<string>();
+        List<string> mapasDaLista = new List<string>();
         if (MEPCONTROL.ehRodoviario)
         {
-            m_DropOptions.Add("Ubeta");
+            mapasDaLista.Add("Ubeta");
         }
         else
         {
             if (MEPCONTROL.ehVersaoLite)
             {
                 // The Lite build offers only the first map.
-                m_DropOptions.Add("Aricanduva");
+                mapasDaLista.Add("Aricanduva");
             }
             else
             {
-                m_DropOptions.Add("Aricanduva");
-                m_DropOptions.Add("AricanduvaHD");
-                m_DropOptions.Add("Polo Industrial");
-                m_DropOptions.Add("Longeee");
-                m_DropOptions.Add("Tests for mods");
-                m_DropOptions.Add("empty_test_bus_fps");
-                m_DropOptions.Add("RT28");
-                m_DropOptions.Add("RT29");
-                m_DropOptions.Add("RT30");
-                m_DropOptions.Add("RT31");
-                m_DropOptions.Add("RT32");
-                m_DropOptions.Add("Curvas Teste 1");
-                m_DropOptions.Add("Curvas Teste 2");
-                m_DropOptions.Add("Curvas Teste 3");
+                mapasDaLista.Add("Aricanduva");
+                mapasDaLista.Add("AricanduvaHD");
+                mapasDaLista.Add("Polo Industrial");
+                mapasDaLista.Add("Longeee");
+                mapasDaLista.Add("Tests for mods");
+                mapasDaLista.Add("empty_test_bus_fps");
+                mapasDaLista.Add("RT28");
+                mapasDaLista.Add("RT29");
+                mapasDaLista.Add("RT30");
+                mapasDaLista.Add("RT31");
+                mapasDaLista.Add("RT32");
+                mapasDaLista.Add("Curvas Teste 1");
+                mapasDaLista.Add("Curvas Teste 2");
+                mapasDaLista.Add("Curvas Teste 3");
             }
 
 
@@ -66,7 +66,7 @@ public class cenaEscolhaMapa : MonoBehaviour
 
         // Unlike the route scene, options are appended without ClearOptions, so anything set on
         // the Dropdown in the scene stays ahead of this list.
-        listaEscolhaMapa.AddOptions(m_DropOptions);
+        listaEscolhaMapa.AddOptions(mapasDaLista);
         // Fills the preview for the initial selection, since adding options does not trigger the
         // change callback.
         listaMapasAtualizaImagem();
