@@ -177,7 +177,7 @@ public class cenaEscolhaSkinPasta : MonoBehaviour {
 			clicouAtualizaSkinsDaPasta();
 			// Selecting the new file in the list and by caption text before refreshing the preview
 			// shows the imported image, and the arrows step on from it.
-			listaEscolhaSkin.value = listaEscolhaSkin.options.FindIndex(o => o.text == nomeDoArqNovo);
+			listaEscolhaSkin.SetValueWithoutNotify(listaEscolhaSkin.options.FindIndex(o => o.text == nomeDoArqNovo));
 			textoNomeSkin.text = nomeDoArqNovo;
 			listaSkinsTrocouAtualizaVisualizacao();
 		} catch {}

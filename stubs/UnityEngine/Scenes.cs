@@ -148,14 +148,19 @@ namespace UnityEngine.UI
         public int value
         {
             get => chosen;
-            set
-            {
-                if (value != 0 && (value < 0 || value >= options.Count)) throw new ArgumentOutOfRangeException(nameof(value));
-                bool changed = value != chosen;
-                chosen = value;
-                ShowChoice();
-                if (changed) onValueChanged.Invoke(value);
-            }
+            set => Choose(value, true);
+        }
+
+        /// <summary>Chooses an option as value does, without calling onValueChanged.</summary>
+        public void SetValueWithoutNotify(int input) => Choose(input, false);
+
+        void Choose(int input, bool notify)
+        {
+            if (input != 0 && (input < 0 || input >= options.Count)) throw new ArgumentOutOfRangeException(nameof(input));
+            bool changed = input != chosen;
+            chosen = input;
+            ShowChoice();
+            if (notify && changed) onValueChanged.Invoke(input);
         }
 
         public void ClearOptions()
